@@ -1,0 +1,56 @@
+using System;
+using System.Text;
+using OverDriveCommon.MosMessage;
+using OverDriveCommon.Log;
+
+
+namespace OverDriveCommon.MosMessage
+{
+    /// <summary>
+    /// Acknowledgement message. The parameterless constructor defaults the status to "OK".
+    /// </summary>
+    public class MosMsgNcsAck : MosMsgBase
+    {
+        public String Status { get; set; }
+        public String Description { get; set; }
+
+        public MosMsgNcsAck()
+        {
+            Status = MosConst.MOS_ACK;
+        }
+
+        public MosMsgNcsAck(String status)
+        {
+            Status = status;
+        }
+
+        override
+        public string ToMosMsg()
+        {
+            StringBuilder mosMsg = new StringBuilder();
+
+            MosUtils mosUtil = new MosUtils();
+
+            mosMsg.Append(mosUtil.getStartTag(MosConst.MOS));
+            mosMsg.Append(mosUtil.getStartTag(MosConst.NCS_ACK));
+
+            mosMsg.Append(mosUtil.getStartTag("status"));
+            mosMsg.Append(Status);
+            mosMsg.Append(mosUtil.getEndTag("status"));
+
+            mosMsg.Append(mosUtil.getStartTag("description"));
+            mosMsg.Append(Description);
+            mosMsg.Append(mosUtil.getEndTag("description"));
+
+            mosMsg.Append(mosUtil.getEndTag(MosConst.NCS_ACK));
+            mosMsg.Append(mosUtil.getEndTag(MosConst.MOS));
+
+            return mosMsg.ToString();
+        }
+
+        override
+        public void ParseMosMsg(String mosMsg)
+        {
+         }
+    }
+}

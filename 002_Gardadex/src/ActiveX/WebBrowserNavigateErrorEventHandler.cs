@@ -1,0 +1,5 @@
+namespace Gardadex.ActiveX
+{
+    public delegate void WebBrowserNavigateErrorEventHandler(object sender,
+        WebBrowserNavigateErrorEventArgs e);
+}
