@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Runtime.InteropServices;
 using Gardadex.ActiveX;
 
@@ -45,6 +46,7 @@ namespace Gardadex
 
         public ENPS()
         {
+            InitializeComponent();
             StartUpNCRSControl();
         }
 
@@ -112,6 +114,18 @@ namespace Gardadex
         {
             get { return Enabled; }
             set { Enabled = value; }
+        }
+
+        int ENPSActiveXCtrl.ForeColor
+        {
+            get { return ColorTranslator.ToOle(ForeColor); }
+            set { ForeColor = ColorTranslator.FromOle(value); }
+        }
+
+        int ENPSActiveXCtrl.BackColor
+        {
+            get { return ColorTranslator.ToOle(BackColor); }
+            set { BackColor = ColorTranslator.FromOle(value); }
         }
     }
 }

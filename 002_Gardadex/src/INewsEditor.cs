@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using OverDriveCommon.MosMessage;
@@ -76,6 +77,7 @@ namespace Gardadex
             };
             NewsRoomData.MigrateSettingsFromRegistryToXml();
             NewsRoomData.LoadFromXml();
+            InitializeComponent();
             StartUpNCRSControl();
         }
         
@@ -253,6 +255,18 @@ namespace Gardadex
         {
             get { return Enabled; }
             set { Enabled = value; }
+        }
+
+        int INewsEditorActiveXCtrl.ForeColor
+        {
+            get { return ColorTranslator.ToOle(ForeColor); }
+            set { ForeColor = ColorTranslator.FromOle(value); }
+        }
+
+        int INewsEditorActiveXCtrl.BackColor
+        {
+            get { return ColorTranslator.ToOle(BackColor); }
+            set { BackColor = ColorTranslator.FromOle(value); }
         }
 
         #endregion

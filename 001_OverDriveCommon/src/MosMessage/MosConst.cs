@@ -52,6 +52,8 @@ namespace OverDriveCommon.MosMessage
         public const string MOS_XPATH_APP_INFO_VERSION = "mos/ncsAppInfo/ncsInformation/software/version";
         public const string MOS_XPATH_APP_INFO_RUN_MODE = "mos/ncsAppInfo/ncsInformation/runMode";
         public const string MOS_XPATH_APP_INFO_RUN_CONTEXT = "mos/ncsAppInfo/ncsInformation/runContext";
+        public const string MOS_XPATH_NCS_ACK_STATUS = "mos/ncsAck/status";
+        public const string MOS_XPATH_NCS_ACK_DESCRIPTION = "mos/ncsAck/description";
         public const string MOS_XPATH_NCS_ITEM = "mos/ncsItem";
         /// <summary>
         /// The host name is read only from the first matching node; any later ones are ignored.

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Xml;
 using OverDriveCommon.MosMessage;
 using OverDriveCommon.Log;
 
@@ -51,6 +52,21 @@ namespace OverDriveCommon.MosMessage
         override
         public void ParseMosMsg(String mosMsg)
         {
-         }
+            XmlDocument mosMsgXmlDoc = new XmlDocument();
+            XmlNodeList mosList = null;
+
+            mosMsgXmlDoc.XmlResolver = null;
+            mosMsgXmlDoc.InnerXml = mosMsg;
+            mosList = mosMsgXmlDoc.SelectNodes(MosConst.MOS_XPATH_NCS_ACK_STATUS);
+            if (mosList.Count > 0)
+            {
+                Status = mosList.Item(0).InnerText;
+            }
+            mosList = mosMsgXmlDoc.SelectNodes(MosConst.MOS_XPATH_NCS_ACK_DESCRIPTION);
+            if (mosList.Count > 0)
+            {
+                Description = mosList.Item(0).InnerText;
+            }
+        }
     }
 }
