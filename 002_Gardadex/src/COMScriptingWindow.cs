@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 using Gardadex.NewsRoom;
 using OverDriveCommon.Log;
