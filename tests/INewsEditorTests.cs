@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Gardadex;
 using Gardadex.NewsRoom;
@@ -24,10 +25,14 @@ namespace Tests
         [Fact]
         public void StartMigratesRegistrySettingsAndAutoConnectsToTheStoredHost()
         {
+            PluginConfig.WriteToXml(new PluginConfig { DevicesMap = { { "Gardadex.ENPS", new List<OdHost> { new OdHost("enps-od", "OD.ENPS") } } } });
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Gardadex Video\OverDrive\iNews"))
             {
                 key.SetValue("lastConnectedHost", Host);
                 key.SetValue("autoConnect", "True");
+                // A device without a host is skipped; the scan goes on past it.
+                using (RegistryKey device = key.CreateSubKey(@"devices\no-host"))
+                    device.Flush();
                 using (RegistryKey device = key.CreateSubKey(@"devices\OD-1"))
                 {
                     device.SetValue("host", Host);
@@ -45,6 +50,7 @@ namespace Tests
             var stored = StoredHosts(editor).Single();
             Assert.Equal(Host, stored.HostName);
             Assert.Equal("od-1", stored.MosId.ToLowerInvariant());
+            Assert.Equal("enps-od", PluginConfig.ReadFromXml().DevicesMap["Gardadex.ENPS"].Single().HostName);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using OverDriveCommon.Web;
 
 namespace OverDriveCommon.Log
@@ -29,8 +30,8 @@ namespace OverDriveCommon.Log
             strLogMsg += "\"id\" :-1,";
             strLogMsg += "\"eventTypeid\":1,";
             strLogMsg += "\"applicationTypeId\":" + AppTypeId + ",";
-            strLogMsg += "\"className\":\"" + className + "\",";
-            strLogMsg += "\"category\":\"" + category +  "\","; 
+            strLogMsg += "\"className\":\"" + HttpUtility.JavaScriptStringEncode(className) + "\",";
+            strLogMsg += "\"category\":\"" + HttpUtility.JavaScriptStringEncode(category) +  "\","; 
             if (msg != null)
             {
                 // A double quote inside msg would end the JSON string early, so each one becomes a
@@ -42,7 +43,7 @@ namespace OverDriveCommon.Log
                 // A null message is still logged, using fixed text so the event is not lost.
                 msg = "msg is null";
             }
-            strLogMsg += "\"eventMessage\":\"" + msg  + "\"";
+            strLogMsg += "\"eventMessage\":\"" + HttpUtility.JavaScriptStringEncode(msg)  + "\"";
             strLogMsg += "}";
 
             // The post is asynchronous, so Write returns before the server has answered.

@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using System.Text;
 using System.Xml;
 using OverDriveCommon.MosMessage;
@@ -36,11 +37,11 @@ namespace OverDriveCommon.MosMessage
             mosMsg.Append(mosUtil.getStartTag(MosConst.NCS_ACK));
 
             mosMsg.Append(mosUtil.getStartTag("status"));
-            mosMsg.Append(Status);
+            mosMsg.Append(SecurityElement.Escape(Status));
             mosMsg.Append(mosUtil.getEndTag("status"));
 
             mosMsg.Append(mosUtil.getStartTag("description"));
-            mosMsg.Append(Description);
+            mosMsg.Append(SecurityElement.Escape(Description));
             mosMsg.Append(mosUtil.getEndTag("description"));
 
             mosMsg.Append(mosUtil.getEndTag(MosConst.NCS_ACK));

@@ -11,6 +11,11 @@ namespace OverDriveCommon.Web
         public delegate void DataPostCompletedEventHandler(object sender);
         public event DataPostCompletedEventHandler DataPostCompletedHandler;
 
+        /// <summary>
+        /// Why the last upload failed, or null when it succeeded; set before the event is raised.
+        /// </summary>
+        public Exception Error { get; private set; }
+
         public DBDataPost()
         {
            
@@ -20,8 +25,7 @@ namespace OverDriveCommon.Web
         {
             if (DataPostCompletedHandler != null)
             {
-                // Raised whether the upload succeeded or failed, because the completion arguments
-                // are not examined.
+                // Raised whether the upload succeeded or failed; Error tells which.
                 DataPostCompletedHandler(this);
             }
         }
@@ -43,6 +47,8 @@ namespace OverDriveCommon.Web
 
         private void webClient_UploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
+            Error = e.Error;
             FireDataPostCompetedEventHandler();
         }
 

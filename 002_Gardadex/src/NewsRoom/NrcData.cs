@@ -128,9 +128,8 @@ namespace Gardadex.NewsRoom
         private List<OdHost> GetAllDevicesFromRegistry()
         {
             var colDevices = new List<OdHost>();
-            try
+            using (RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegistryNewsRoomPath + NewsRoomName, true))
             {
-                RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegistryNewsRoomPath + NewsRoomName, true);
                 if (regkey == null)
                 {
                     return colDevices;
@@ -138,19 +137,25 @@ namespace Gardadex.NewsRoom
 
                 //Open devices subkey
                 RegistryKey userKey = regkey.OpenSubKey(RegistryDevicesSubKey);
+                if (userKey == null)
+                {
+                    return colDevices;
+                }
                 try
                 {
-                    // Any failure, such as a device key without a host value, ends the scan; the
-                    // outer catch returns the devices collected so far. The subkey name becomes
-                    // the MosId, and the first of any case-insensitive duplicate host wins.
+                    // A device key without a host value is skipped. Any other failure reaches the
+                    // caller, so the migration keeps the registry. The subkey name becomes the
+                    // MosId, and the first of any case-insensitive duplicate host wins.
                     foreach (string uniqueDeviceName in userKey.GetSubKeyNames())
                     {
-                        RegistryKey keyKey = userKey.OpenSubKey(uniqueDeviceName);
-                        if (keyKey != null)
+                        using (RegistryKey keyKey = userKey.OpenSubKey(uniqueDeviceName))
                         {
-                            string hostName = keyKey.GetValue(RegistryHostProperty).ToString();
-                            if (!IsDeviceInList(colDevices, hostName))
-                                colDevices.Add(new OdHost(hostName, uniqueDeviceName));
+                            if (keyKey != null && keyKey.GetValue(RegistryHostProperty) != null)
+                            {
+                                string hostName = keyKey.GetValue(RegistryHostProperty).ToString();
+                                if (!IsDeviceInList(colDevices, hostName))
+                                    colDevices.Add(new OdHost(hostName, uniqueDeviceName));
+                            }
                         }
                     }
                 }
@@ -158,9 +163,6 @@ namespace Gardadex.NewsRoom
                 {
                     if (userKey != null) userKey.Dispose();
                 }
-            }
-            catch
-            {
             }
             return colDevices;
         }
@@ -225,14 +227,11 @@ namespace Gardadex.NewsRoom
 
                     var registryDevices = GetAllDevicesFromRegistry();
 
-                    // The config is built fresh rather than read first, so any existing config.xml
-                    // is replaced with this newsroom's devices only.
-                    var pluginConfig = new PluginConfig
-                    {
-                        LastConnectedHost = lastConnectedHost,
-                        AutoConnect = autoConnect,
-                        DevicesMap = { { NewsRoomName, registryDevices } }
-                    };
+                    // Read first, so other newsrooms' device lists in config.xml are kept.
+                    var pluginConfig = PluginConfig.ReadFromXml();
+                    pluginConfig.LastConnectedHost = lastConnectedHost;
+                    pluginConfig.AutoConnect = autoConnect;
+                    pluginConfig.DevicesMap[NewsRoomName] = registryDevices;
 
                     PluginConfig.WriteToXml(pluginConfig);
                 }
