@@ -150,9 +150,10 @@ namespace Gardadex.NewsRoom
                     {
                         using (RegistryKey keyKey = userKey.OpenSubKey(uniqueDeviceName))
                         {
-                            if (keyKey != null && keyKey.GetValue(RegistryHostProperty) != null)
+                            object host = keyKey == null ? null : keyKey.GetValue(RegistryHostProperty);
+                            if (host != null)
                             {
-                                string hostName = keyKey.GetValue(RegistryHostProperty).ToString();
+                                string hostName = host.ToString();
                                 if (!IsDeviceInList(colDevices, hostName))
                                     colDevices.Add(new OdHost(hostName, uniqueDeviceName));
                             }
@@ -161,7 +162,7 @@ namespace Gardadex.NewsRoom
                 }
                 finally
                 {
-                    if (userKey != null) userKey.Dispose();
+                    userKey.Dispose();
                 }
             }
             return colDevices;
