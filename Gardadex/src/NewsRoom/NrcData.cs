@@ -136,8 +136,8 @@ namespace Gardadex.NewsRoom
                 }
 
                 //Open devices subkey
-                RegistryKey userKey = regkey.OpenSubKey(RegistryDevicesSubKey);
-                if (userKey == null)
+                RegistryKey devicesKey = regkey.OpenSubKey(RegistryDevicesSubKey);
+                if (devicesKey == null)
                 {
                     return colDevices;
                 }
@@ -146,11 +146,11 @@ namespace Gardadex.NewsRoom
                     // A device key without a host value is skipped. Any other failure reaches the
                     // caller, so the migration keeps the registry. The subkey name becomes the
                     // MosId, and the first of any case-insensitive duplicate host wins.
-                    foreach (string uniqueDeviceName in userKey.GetSubKeyNames())
+                    foreach (string uniqueDeviceName in devicesKey.GetSubKeyNames())
                     {
-                        using (RegistryKey keyKey = userKey.OpenSubKey(uniqueDeviceName))
+                        using (RegistryKey deviceKey = devicesKey.OpenSubKey(uniqueDeviceName))
                         {
-                            object host = keyKey == null ? null : keyKey.GetValue(RegistryHostProperty);
+                            object host = deviceKey == null ? null : deviceKey.GetValue(RegistryHostProperty);
                             if (host != null)
                             {
                                 string hostName = host.ToString();
@@ -162,7 +162,7 @@ namespace Gardadex.NewsRoom
                 }
                 finally
                 {
-                    userKey.Dispose();
+                    devicesKey.Dispose();
                 }
             }
             return colDevices;
