@@ -47,10 +47,10 @@ namespace Gardadex
         public ENPS()
         {
             InitializeComponent();
-            StartUpNCRSControl();
+            StartUpNRCSControl();
         }
 
-        protected override void StartUpNCRSControl()
+        protected override void StartUpNRCSControl()
         {
             SetupBrowserControl();
         }

@@ -78,7 +78,7 @@ namespace Gardadex
             NewsRoomData.MigrateSettingsFromRegistryToXml();
             NewsRoomData.LoadFromXml();
             InitializeComponent();
-            StartUpNCRSControl();
+            StartUpNRCSControl();
         }
         
         protected override string GetNewsRoomName()
@@ -86,7 +86,7 @@ namespace Gardadex
             return INEWS;
         }
 
-        protected override void StartUpNCRSControl()
+        protected override void StartUpNRCSControl()
         {
             SetupBrowserControl();
             if (NewsRoomData.AutoConnect)

@@ -31,10 +31,10 @@ namespace Gardadex
 
         public Octopus()
         {
-            StartUpNCRSControl();
+            StartUpNRCSControl();
         }
 
-        protected override void StartUpNCRSControl()
+        protected override void StartUpNRCSControl()
         {
             SetupBrowserControl();
         }

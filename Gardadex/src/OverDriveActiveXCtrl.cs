@@ -68,7 +68,7 @@ namespace Gardadex
             return getMosPluginId();
         }
 
-        protected abstract void StartUpNCRSControl();
+        protected abstract void StartUpNRCSControl();
 
         public abstract string getMosPluginId();
 
