@@ -8,10 +8,9 @@ namespace OverDriveCommon.MosMessage {
         public MosMsgBase GetMosMsg(string mosMsgXML)
         {
             MosUtils mosUtils = new MosUtils();
-            MosMsgType msgType = MosMsgType.NcsNack;
             MosMsgBase mosMsgBase = new MosMsgNcsAck();
 
-            msgType = mosUtils.getMosMsgType(mosMsgXML);
+            MosMsgType msgType = mosUtils.getMosMsgType(mosMsgXML);
             switch (msgType)
             {
                 case MosMsgType.NcsNack:

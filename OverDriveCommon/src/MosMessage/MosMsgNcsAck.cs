@@ -36,13 +36,13 @@ namespace OverDriveCommon.MosMessage
             mosMsg.Append(mosUtil.getStartTag(MosConst.MOS));
             mosMsg.Append(mosUtil.getStartTag(MosConst.NCS_ACK));
 
-            mosMsg.Append(mosUtil.getStartTag("status"));
+            mosMsg.Append(mosUtil.getStartTag(MosConst.STATUS));
             mosMsg.Append(SecurityElement.Escape(Status));
-            mosMsg.Append(mosUtil.getEndTag("status"));
+            mosMsg.Append(mosUtil.getEndTag(MosConst.STATUS));
 
-            mosMsg.Append(mosUtil.getStartTag("description"));
+            mosMsg.Append(mosUtil.getStartTag(MosConst.DESCRIPTION));
             mosMsg.Append(SecurityElement.Escape(Description));
-            mosMsg.Append(mosUtil.getEndTag("description"));
+            mosMsg.Append(mosUtil.getEndTag(MosConst.DESCRIPTION));
 
             mosMsg.Append(mosUtil.getEndTag(MosConst.NCS_ACK));
             mosMsg.Append(mosUtil.getEndTag(MosConst.MOS));
