@@ -34,8 +34,7 @@ namespace OverDriveCommon.Log
             strLogMsg += "\"category\":\"" + HttpUtility.JavaScriptStringEncode(category) +  "\","; 
             if (msg != null)
             {
-                // A double quote inside msg would end the JSON string early, so each one becomes a
-                // backtick.
+                // Each double quote becomes a backtick, as the log service has always received it.
                 msg = msg.Replace('\"', '`');
             }
             else
